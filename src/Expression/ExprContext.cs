@@ -1,0 +1,45 @@
+namespace HandyOutliner.Expression
+{
+  using System.CodeDom.Compiler;
+  using System.Reflection;
+
+  public abstract class ExprContext
+  {
+    public abstract int Evaluate(int PageNumber);
+  }
+
+  internal class ExprCompiler
+  {
+    private CodeDomProvider charpCodeProvider;
+
+    public ExprCompiler()
+    {
+      CompilerInfo provider = CodeDomProvider.GetCompilerInfo("CSharp");
+      this.charpCodeProvider = provider.CreateProvider();
+    }
+
+    public ExprContext Compile(string expr)
+    {
+      string code = "public class ExprContextImpl: HandyOutliner.Expression.ExprContext { public override int Evaluate(int PageNumber) { return " + expr + "; } }";
+
+      CompilerParameters compilerparams = new CompilerParameters();
+      compilerparams.GenerateInMemory = true;
+      compilerparams.ReferencedAssemblies.Add(Assembly.GetExecutingAssembly().Location);
+      CompilerResults results = this.charpCodeProvider.CompileAssemblyFromSource(compilerparams, new string[] { code });
+
+      Assembly assembly = null;
+      try
+      {
+        assembly = results.CompiledAssembly;
+      }
+      catch (System.Exception exception)
+      {
+        string lastLine = results.Output[results.Output.Count - 1];
+        int count = lastLine.Substring(3).IndexOf(':');
+        throw new System.Exception(lastLine.Substring(count + 5), exception);
+      }
+
+      return (ExprContext)System.Activator.CreateInstance(assembly.GetType("ExprContextImpl"));
+    }
+  }
+}
