@@ -11,7 +11,7 @@ namespace HandyOutliner {
 		private static readonly Font defaultLinuxFont = new Font("Ubuntu", 9);
 		private static readonly Font defaultMacFont = new Font("Geneva", 9);
 
-		public static bool Same(string str1, string str2) {
+		public static bool Same(this string str1, string str2) {
 			return String.Compare(str1, str2, StringComparison.OrdinalIgnoreCase) == 0;
 		}
 
@@ -26,7 +26,7 @@ namespace HandyOutliner {
 			return null;
 		}
 
-		public static bool InRange(string text, params string[] strings) {
+		public static bool InRange(this string text, params string[] strings) {
 			foreach (string str in strings) {
 				if (Same(text, str)) {
 					return true;

@@ -94,6 +94,7 @@ namespace HandyOutliner.Controls
 
     protected override void Dispose(bool disposing)
     {
+      TraceOutput.Handlers.Remove(this);
       if (disposing && (this.components != null))
       {
         this.components.Dispose();

@@ -31,6 +31,9 @@ namespace HandyOutliner.Expression
       try
       {
         assembly = results.CompiledAssembly;
+        // Mono gives null instead of throwing when the source does not compile.
+        if (assembly == null)
+          throw new System.InvalidOperationException();
       }
       catch (System.Exception exception)
       {

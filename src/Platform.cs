@@ -1,0 +1,9 @@
+namespace HandyOutliner
+{
+    internal enum Platform
+    {
+        Windows,
+        Mac,
+        Linux
+    }
+}

@@ -1,0 +1,12 @@
+namespace HandyOutliner
+{
+    internal enum ShiftPageNumScope
+    {
+        AllNodes,
+        SelectedNodeOnly,
+        AllChildOfSelectedNode,
+        AllSelectedNodes,
+        SelectedNodeAndAllBelow,
+        SelectedNodeAndAllAbove
+    }
+}

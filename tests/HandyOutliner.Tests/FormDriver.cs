@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace HandyOutliner.Tests
+{
+    /// <summary>
+    /// Runs the program's own forms in the test: opens the main window, calls its private
+    /// handlers, and answers the modal dialogs they show.
+    /// </summary>
+    internal static class FormDriver
+    {
+        public static MainForm OpenMainForm(string xmlOutline = null)
+        {
+            var form = new MainForm();
+            form.Show();
+            Application.DoEvents();
+            if (xmlOutline != null)
+                Call(form, "LoadOutline", TempFile(".xml", xmlOutline));
+            return form;
+        }
+
+        public static string TempFile(string extension, string text)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            File.WriteAllText(file, text);
+            return file;
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(target, args);
+        }
+
+        /// <summary>
+        /// Runs show, and while the modal dialog of type T it opens is up, runs answer on it.
+        /// </summary>
+        public static void Answer<T>(Action show, Action<T> answer) where T : Form
+        {
+            EventHandler onIdle = null;
+            onIdle = delegate
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                Application.Idle -= onIdle;
+                answer(dialog);
+            };
+            Application.Idle += onIdle;
+            try
+            {
+                show();
+            }
+            finally
+            {
+                Application.Idle -= onIdle;
+            }
+        }
+
+        public static TControl Find<TControl>(Control parent, string name) where TControl : Control
+        {
+            return (TControl)parent.Controls.Find(name, true).Single();
+        }
+
+        public static Outline[] Outlines(MainForm form)
+        {
+            return ((OutlineModel)form.tree.Model).AllOutlines.Cast<Outline>().ToArray();
+        }
+
+        public static void Select(MainForm form, Outline outline)
+        {
+            form.tree.SelectedNode = form.tree.FindNodeByTag(outline);
+        }
+    }
+}
