@@ -39,12 +39,6 @@ namespace HandyOutliner {
                 return true;
             }
         }
-        /// <summary>
-        /// A bookmark needs a title, so OK (and Enter) stays disabled while it is blank.
-        /// </summary>
-        private void OnTitleTextBoxTextChanged(object sender, System.EventArgs e) {
-            acceptButton.Enabled = titleTextBox.Text.Trim().Length > 0;
-        }
         private void InitializeComponent() {
             tableLayoutPanel1 = new TableLayoutPanel();
             titleLabel = new Label();
@@ -89,7 +83,6 @@ namespace HandyOutliner {
             titleTextBox.Anchor = AnchorStyles.Left | AnchorStyles.Right;
             titleTextBox.Name = "titleTextBox";
             titleTextBox.TabIndex = 1;
-            titleTextBox.TextChanged += OnTitleTextBoxTextChanged;
             //
             // pageLabel
             //
@@ -121,7 +114,6 @@ namespace HandyOutliner {
             //
             acceptButton.AutoSize = true;
             acceptButton.DialogResult = DialogResult.OK;
-            acceptButton.Enabled = false;
             acceptButton.Name = "acceptButton";
             acceptButton.Size = new Size(75, 23);
             acceptButton.TabIndex = 0;

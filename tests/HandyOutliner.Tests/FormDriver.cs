@@ -43,10 +43,15 @@ namespace HandyOutliner.Tests
         /// </summary>
         public static void Answer<T>(Action show, Action<T> answer) where T : Form
         {
+            AnswerWhere(show, f => true, answer);
+        }
+
+        private static void AnswerWhere<T>(Action show, Func<T, bool> match, Action<T> answer) where T : Form
+        {
             EventHandler onIdle = null;
             onIdle = delegate
             {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && match(f));
                 if (dialog == null)
                     return;
                 Application.Idle -= onIdle;
@@ -61,6 +66,15 @@ namespace HandyOutliner.Tests
             {
                 Application.Idle -= onIdle;
             }
+        }
+
+        /// <summary>
+        /// Runs show, and closes the message box it opens with the given result.
+        /// </summary>
+        public static void AnswerMessageBox(Action show, DialogResult result)
+        {
+            AnswerWhere<Form>(show, box => box.GetType().Name.Contains("MessageBox"),
+                box => box.DialogResult = result);
         }
 
         public static TControl Find<TControl>(Control parent, string name) where TControl : Control
