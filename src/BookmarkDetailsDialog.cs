@@ -35,6 +35,11 @@ namespace HandyOutliner {
                     return false;
                 }
                 title = dialog.titleTextBox.Text;
+                // Mono takes a typed number into Value only when the box loses focus, which
+                // Enter does not do, so the text is read here.
+                decimal typed;
+                if (decimal.TryParse(dialog.pageUpDown.Text, out typed))
+                    dialog.pageUpDown.Value = System.Math.Min(System.Math.Max(typed, dialog.pageUpDown.Minimum), dialog.pageUpDown.Maximum);
                 page = (int)dialog.pageUpDown.Value;
                 return true;
             }

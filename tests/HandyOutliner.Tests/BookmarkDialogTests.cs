@@ -8,7 +8,7 @@ namespace HandyOutliner.Tests
         private static void Fill(BookmarkDetailsDialog dialog, string title, int page)
         {
             FormDriver.Find<TextBox>(dialog, "titleTextBox").Text = title;
-            FormDriver.Find<NumericUpDown>(dialog, "pageUpDown").Value = page;
+            FormDriver.Find<NumericUpDown>(dialog, "pageUpDown").Text = page.ToString();
             FormDriver.Find<Button>(dialog, "acceptButton").PerformClick();
         }
 
