@@ -35,10 +35,10 @@ namespace HandyOutliner.Tests
         }
 
         /// <summary>
-        /// Drops the row dragged onto the row target, at the top edge, the middle or the bottom
-        /// edge of that row, the way the mouse does.
+        /// Drags the row dragged over the row target, at the top edge, the middle or the bottom
+        /// edge of that row, the way the mouse does, and drops it there when drop is set.
         /// </summary>
-        private static void Drag(MainForm form, string dragged, string target, NodePosition position)
+        private static DragDropEffects Drag(MainForm form, string dragged, string target, NodePosition position, bool drop = true)
         {
             var tree = form.tree;
             int rowHeight = System.Math.Max(18, tree.Font.Height + 4);
@@ -48,8 +48,9 @@ namespace HandyOutliner.Tests
             var data = new DataObject(new[] { Row(form, dragged) });
             var e = new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move);
             typeof(Control).GetMethod("OnDragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
-            Assert.Equal(DragDropEffects.Move, e.Effect);
-            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
+            if (drop && e.Effect == DragDropEffects.Move)
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
+            return e.Effect;
         }
 
         [Fact]
@@ -86,11 +87,11 @@ namespace HandyOutliner.Tests
         {
             using (var form = FormDriver.OpenMainForm(Outline))
             {
-                Drag(form, "C", "A1", NodePosition.Inside);
+                Assert.Equal(DragDropEffects.Move, Drag(form, "C", "A1", NodePosition.Inside));
                 Assert.Equal("A(A1(C) A2) B(B1)", Shape(form));
-                Drag(form, "B1", "A", NodePosition.Before);
+                Assert.Equal(DragDropEffects.Move, Drag(form, "B1", "A", NodePosition.Before));
                 Assert.Equal("B1 A(A1(C) A2) B", Shape(form));
-                Drag(form, "A", "B", NodePosition.After);
+                Assert.Equal(DragDropEffects.Move, Drag(form, "A", "B", NodePosition.After));
                 Assert.Equal("B1 B A(A1(C) A2)", Shape(form));
             }
         }
@@ -100,12 +101,7 @@ namespace HandyOutliner.Tests
         {
             using (var form = FormDriver.OpenMainForm(Outline))
             {
-                var tree = form.tree;
-                int rowHeight = System.Math.Max(18, tree.Font.Height + 4);
-                var at = tree.PointToScreen(new System.Drawing.Point(40, rowHeight + rowHeight / 2));
-                var e = new DragEventArgs(new DataObject(new[] { Row(form, "A") }), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move);
-                typeof(Control).GetMethod("OnDragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { e });
-                Assert.Equal(DragDropEffects.None, e.Effect);
+                Assert.Equal(DragDropEffects.None, Drag(form, "A", "A1", NodePosition.Inside, drop: false));
             }
         }
     }
