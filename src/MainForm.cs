@@ -699,6 +699,11 @@ namespace HandyOutliner
 					e.Effect = e.AllowedEffect;
 				}
 			}
+			else if (e.Data.GetDataPresent(typeof(TreeNodeAdv[])))
+			{
+				// Below the last row there is no node to drop the bookmarks next to.
+				e.Effect = DragDropEffects.None;
+			}
 		}
 		
 		/// <summary>

@@ -36,13 +36,14 @@ namespace HandyOutliner.Tests
 
         /// <summary>
         /// Drags the row dragged over the row target, at the top edge, the middle or the bottom
-        /// edge of that row, the way the mouse does, and drops it there when drop is set.
+        /// edge of that row (or below the last row when target is null), the way the mouse does,
+        /// and drops it there when drop is set.
         /// </summary>
         private static DragDropEffects Drag(MainForm form, string dragged, string target, NodePosition position, bool drop = true)
         {
             var tree = form.tree;
             int rowHeight = System.Math.Max(18, tree.Font.Height + 4);
-            int row = tree.AllNodes.ToList().IndexOf(Row(form, target));
+            int row = target == null ? tree.AllNodes.Count() : tree.AllNodes.ToList().IndexOf(Row(form, target));
             int y = row * rowHeight + (position == NodePosition.Before ? 1 : position == NodePosition.Inside ? rowHeight / 2 : rowHeight - 1);
             var at = tree.PointToScreen(new System.Drawing.Point(40, y));
             var data = new DataObject(new[] { Row(form, dragged) });
@@ -92,6 +93,8 @@ namespace HandyOutliner.Tests
                 Assert.Equal(DragDropEffects.Move, Drag(form, "B1", "A", NodePosition.Before));
                 Assert.Equal("B1 A(A1(C) A2) B", Shape(form));
                 Assert.Equal(DragDropEffects.Move, Drag(form, "A", "B", NodePosition.After));
+                Assert.Equal("B1 B A(A1(C) A2)", Shape(form));
+                Assert.Equal(DragDropEffects.None, Drag(form, "B1", null, NodePosition.Inside));
                 Assert.Equal("B1 B A(A1(C) A2)", Shape(form));
             }
         }

@@ -39,11 +39,8 @@ namespace HandyOutliner.Integration.Win32
             public string szTypeName;
         }
 
-        [DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "GetWindowTextW")]
-        private static extern int GetWindowText(IntPtr hWnd, StringBuilder text, int maxCount);
-
-        [DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "GetWindowTextLengthW")]
-        private static extern int GetWindowTextLength(IntPtr hWnd);
+        private const uint WM_GETTEXT = 0x000D;
+        private const uint WM_GETTEXTLENGTH = 0x000E;
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "GetClassNameW")]
         private static extern int GetClassName(IntPtr hWnd, StringBuilder className, int maxCount);
@@ -80,6 +77,9 @@ namespace HandyOutliner.Integration.Win32
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "SendMessageW")]
         public static extern IntPtr SendMessage(IntPtr hWnd, uint msg, int wParam, uint lParam);
+
+        [DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "SendMessageW")]
+        private static extern IntPtr SendMessage(IntPtr hWnd, uint msg, int wParam, StringBuilder lParam);
 
         [DllImport("user32.dll", EntryPoint = "GetWindowLongW")]
         private static extern IntPtr GetWindowLong32(IntPtr hWnd, int index);
@@ -118,10 +118,14 @@ namespace HandyOutliner.Integration.Win32
         [DllImport("shell32.dll", CharSet = CharSet.Unicode, EntryPoint = "SHGetFileInfoW")]
         private static extern IntPtr SHGetFileInfo(string path, uint fileAttributes, ref SHFILEINFO info, uint size, uint flags);
 
+        /// <summary>
+        /// Returns a window's title or a control's text, also of another process: the system
+        /// carries WM_GETTEXT across processes, which GetWindowText does not do for controls.
+        /// </summary>
         public static string GetWindowText(IntPtr hWnd)
         {
-            StringBuilder sb = new StringBuilder(GetWindowTextLength(hWnd) + 1);
-            GetWindowText(hWnd, sb, sb.Capacity);
+            StringBuilder sb = new StringBuilder(SendMessage(hWnd, WM_GETTEXTLENGTH, 0, 0).ToInt32() + 1);
+            SendMessage(hWnd, WM_GETTEXT, sb.Capacity, sb);
             return sb.ToString();
         }
 
