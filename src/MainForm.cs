@@ -799,7 +799,7 @@ namespace HandyOutliner
 		/// </summary>
 		void MoveNodes(TreeNodeAdv[] nodes)
 		{
-			Node target = this.tree.DropPosition.Node.Tag as Node;
+			Node target = this.tree.DropPosition.Node?.Tag as Node;
 			if (target == null)
 				return;
 
