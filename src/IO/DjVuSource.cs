@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace HandyOutliner.IO
 {
@@ -15,7 +17,7 @@ namespace HandyOutliner.IO
 		{
 			TraceOutput.Info(Res.GetString("S_StartImporting", "DjVu"));
 			TraceOutput.Info(Res.GetString("S_FileNamePref") + fileName);
-			DsedSource.Parse(Djvused(fileName, "print-outline", false), model.Nodes);
+			DsedSource.Parse(Djvused(fileName, "print-outline", false), model.Nodes, PageNumbers(fileName));
 			TraceOutput.Info(Res.GetString("S_BookmarksImported"));
 		}
 
@@ -42,6 +44,23 @@ namespace HandyOutliner.IO
 		{
 			string name = PlatformUtils.IsWindowsOS ? "djvused.exe" : "djvused";
 			return PlatformUtils.FindFile(name) ?? throw new Exception(Res.GetString("S_DjvuNotInstalled", name));
+		}
+
+		/// <summary>
+		/// Returns the page numbers by page id and title, from djvused's ls lines such as
+		/// "   2 P       40  p2.djvu T=Intro". An id wins over another page's equal title, as in
+		/// DjVuLibre.
+		/// </summary>
+		private static Dictionary<string, int> PageNumbers(string fileName)
+		{
+			MatchCollection lines = Regex.Matches(Encoding.UTF8.GetString(Djvused(fileName, "ls", false)),
+				@"^ *(\d+) P +\d+  (.*?)(?: T=(.*?))?\r?$", RegexOptions.Multiline);
+			var pages = new Dictionary<string, int>();
+			foreach (int group in new[] { 3, 2 })
+				foreach (Match line in lines)
+					if (line.Groups[group].Success)
+						pages[line.Groups[group].Value] = int.Parse(line.Groups[1].Value);
+			return pages;
 		}
 
 		/// <summary>Runs djvused -u on the document with one command and returns its output.</summary>

@@ -33,20 +33,21 @@ namespace HandyOutliner.IO
 
 		/// <summary>
 		/// Adds the entries of the first (bookmarks expression in data, UTF-8 text, to nodes. Data
-		/// with no such expression adds nothing.
+		/// with no such expression adds nothing. pages, when given, maps the page ids and titles that
+		/// "#name" links give to page numbers.
 		/// </summary>
-		internal static void Parse(byte[] data, IList<Node> nodes)
+		internal static void Parse(byte[] data, IList<Node> nodes, IDictionary<string, int> pages = null)
 		{
 			string text = Latin1.GetString(data);
 			int pos = text.IndexOf("(bookmarks", StringComparison.Ordinal);
 			if (pos >= 0)
 			{
 				pos += "(bookmarks".Length;
-				ReadEntries(text, ref pos, nodes);
+				ReadEntries(text, ref pos, nodes, pages);
 			}
 		}
 
-		private static void ReadEntries(string text, ref int pos, IList<Node> nodes)
+		private static void ReadEntries(string text, ref int pos, IList<Node> nodes, IDictionary<string, int> pages)
 		{
 			while (true)
 			{
@@ -59,9 +60,11 @@ namespace HandyOutliner.IO
 						pos++;
 						string title = ReadString(text, ref pos);
 						string url = ReadString(text, ref pos);
-						// Only "#<number>" names a page; any other reference gives page 0.
-						var outline = new Outline(url.StartsWith("#") && int.TryParse(url.Substring(1), out int page) ? page : 0, title);
-						ReadEntries(text, ref pos, outline.Nodes);
+						// "#<number>" names a page, and so does "#<name>" found in pages; any other
+						// reference gives page 0.
+						var outline = new Outline(url.StartsWith("#") && (int.TryParse(url.Substring(1), out int page)
+							|| pages != null && pages.TryGetValue(url.Substring(1), out page)) ? page : 0, title);
+						ReadEntries(text, ref pos, outline.Nodes, pages);
 						nodes.Add(outline);
 						break;
 					case '"':

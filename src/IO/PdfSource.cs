@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Aga.Controls.Tree;
 using PdfSharp.Pdf;
+using PdfSharp.Pdf.Advanced;
 using PdfSharp.Pdf.IO;
 
 namespace HandyOutliner.IO
@@ -25,14 +26,35 @@ namespace HandyOutliner.IO
 			{
 				// The page is the 1-based number of the destination page, 0 when there is none.
 				int page = 0;
-				PdfPage destination = item.DestinationPage;
+				PdfReference destination = item.DestinationPage?.Reference ?? NamedPage(document, item);
 				for (int i = 0; page == 0 && destination != null && i < document.PageCount; i++)
-					if (document.Pages[i].Reference == destination.Reference)
+					if (document.Pages[i].Reference == destination)
 						page = i + 1;
 				var outline = new Outline(page, item.Title);
 				ReadOutlines(document, item.Outlines, outline.Nodes);
 				nodes.Add(outline);
 			}
+		}
+
+		/// <summary>
+		/// Returns the page of item's named destination, a /Dest name or string or a GoTo action's
+		/// /D name, through the catalog's /Dests or its /Names tree; null when there is none.
+		/// PDFsharp itself fills DestinationPage only for a GoTo action's /D string.
+		/// </summary>
+		private static PdfReference NamedPage(PdfDocument document, PdfOutline item)
+		{
+			PdfDictionary action = item.Elements.GetDictionary("/A");
+			PdfItem dest = item.Elements.GetValue("/Dest")
+				?? (action?.Elements.GetName("/S") == "/GoTo" ? action.Elements.GetValue("/D") : null);
+			string name = (dest as PdfName)?.Value.Substring(1) ?? (dest as PdfString)?.Value;
+			if (name == null)
+				return null;
+			PdfCatalog catalog = document.Internals.Catalog;
+			PdfItem value = catalog.Destinations.Contains(name) ? catalog.Destinations.GetDestination(name)
+				: catalog.Names.NameTree?.GetValue(name, true);
+			// A name tree value is the destination array or a dictionary whose /D is the array.
+			PdfArray array = (value as PdfDictionary)?.Elements.GetArray("/D") ?? value as PdfArray;
+			return array != null && array.Elements.Count > 0 ? array.Elements[0] as PdfReference : null;
 		}
 
 		public override void WriteOutline(string fileName, OutlineModel model, params object[] args)

@@ -7,6 +7,7 @@ using System.Text;
 using Aga.Controls.Tree;
 using HandyOutliner.IO;
 using PdfSharp.Pdf;
+using PdfSharp.Pdf.Advanced;
 using Xunit;
 
 namespace HandyOutliner.Tests
@@ -66,18 +67,21 @@ namespace HandyOutliner.Tests
 		private string MakeDjvu()
 		{
 			File.WriteAllText(Path.Combine(dir, "p.pbm"), "P1\n8 8\n" + string.Join(" ", Enumerable.Repeat("0", 64)) + "\n");
-			Run("cjb2", "p.pbm p.djvu");
-			Run("djvm", "-c doc.djvu p.djvu p.djvu p.djvu");
+			// The pages' ids are p1.djvu to p3.djvu.
+			for (int i = 1; i <= 3; i++)
+				Run("cjb2", "p.pbm p" + i + ".djvu");
+			Run("djvm", "-c doc.djvu p1.djvu p2.djvu p3.djvu");
 			return Path.Combine(dir, "doc.djvu");
 		}
 
-		private string MakePdf()
+		private string MakePdf(int pages = 3, Action<PdfDocument> build = null)
 		{
 			string fileName = Path.Combine(dir, "doc.pdf");
 			using (var document = new PdfDocument())
 			{
-				for (int i = 0; i < 3; i++)
+				for (int i = 0; i < pages; i++)
 					document.AddPage();
+				build?.Invoke(document);
 				document.Save(fileName);
 			}
 			return fileName;
@@ -123,6 +127,31 @@ namespace HandyOutliner.Tests
 			string broken = Path.Combine(dir, "broken.djv");
 			File.WriteAllText(broken, "not a djvu");
 			Assert.NotEmpty(Assert.ThrowsAny<Exception>(() => ReadBack(broken)).Message);
+		}
+
+		[Fact]
+		public void DjVu_ReadsLinkToPageId()
+		{
+			string djvu = MakeDjvu();
+			File.WriteAllText(Path.Combine(dir, "script"), "set-outline\n(bookmarks\n (\"Two\" \"#p2.djvu\"))\n.\n");
+			Run("djvused", "doc.djvu -f script -s");
+			Assert.Equal("Two#2", ReadBack(djvu));
+		}
+
+		[Fact]
+		public void Pdf_ReadsNamedDestinations()
+		{
+			// "two" stands in the catalog's /Dests, "four" in its /Names tree.
+			string pdf = MakePdf(4, document =>
+			{
+				var dests = new PdfDictionary(document);
+				dests.Elements["/two"] = new PdfArray(document, document.Pages[1].Reference, new PdfName("/Fit"));
+				document.Internals.Catalog.Elements["/Dests"] = dests;
+				document.AddNamedDestination("four", 4, PdfNamedDestinationParameters.CreateFit());
+				document.Outlines.Add("Two", null).Elements["/Dest"] = new PdfName("/two");
+				document.Outlines.Add("Four", null).Elements["/Dest"] = new PdfString("four");
+			});
+			Assert.Equal("Two#2,Four#4", ReadBack(pdf));
 		}
 
 		[Fact]
