@@ -16,13 +16,14 @@ namespace HandyOutliner.Tests
 			File.Delete(fileName);
 		}
 
-		private void AssertOpens(byte[] bytes, Encoding encoding, string text)
+		private Encoding AssertOpens(byte[] bytes, Encoding encoding, string text)
 		{
 			File.WriteAllBytes(fileName, bytes);
 			using (StreamReader reader = EncodingUtility.OpenTextFile(fileName))
 			{
 				Assert.Equal(encoding.CodePage, reader.CurrentEncoding.CodePage);
 				Assert.Equal(text, reader.ReadToEnd());
+				return reader.CurrentEncoding;
 			}
 		}
 
@@ -42,9 +43,10 @@ namespace HandyOutliner.Tests
 		[Fact]
 		public void InvalidUtf8IsAnsi()
 		{
-			// "Привет!" in Windows-1251, not valid UTF-8.
+			// "Привет!" in Windows-1251, not valid UTF-8. Under Mono the ANSI code page is UTF-8 too,
+			// so the fallback is told from the UTF-8 choice by the encoding object itself.
 			byte[] bytes = { 0xCF, 0xF0, 0xE8, 0xE2, 0xE5, 0xF2, 0x21 };
-			AssertOpens(bytes, Encoding.Default, Encoding.Default.GetString(bytes));
+			Assert.Same(Encoding.Default, AssertOpens(bytes, Encoding.Default, Encoding.Default.GetString(bytes)));
 		}
 	}
 }

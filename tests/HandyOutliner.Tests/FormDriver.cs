@@ -69,12 +69,57 @@ namespace HandyOutliner.Tests
         }
 
         /// <summary>
-        /// Runs show, and closes the message box it opens with the given result.
+        /// Runs show, closes the message box it opens with the given result, and returns the
+        /// message it showed.
         /// </summary>
-        public static void AnswerMessageBox(Action show, DialogResult result)
+        public static string AnswerMessageBox(Action show, DialogResult result)
         {
-            AnswerWhere<Form>(show, box => box.GetType().Name.Contains("MessageBox"),
-                box => box.DialogResult = result);
+            string message = null;
+            AnswerWhere<Form>(show, box => box.GetType().Name.Contains("MessageBox"), box =>
+            {
+                // Mono's message box form keeps the message in this field.
+                message = Field<string>(box, "msgbox_text");
+                box.DialogResult = result;
+            });
+            return message;
+        }
+
+        /// <summary>
+        /// Runs show, and answers the file or font dialog it opens: on Mono these are forms of
+        /// the type CommonDialog.DialogForm.
+        /// </summary>
+        public static void AnswerCommonDialog(Action show, Action<Form> answer)
+        {
+            AnswerWhere<Form>(show, dialog => dialog.GetType().Name == "DialogForm", answer);
+        }
+
+        /// <summary>
+        /// Runs show, and types fileName into the open or save file dialog it opens, then
+        /// accepts it.
+        /// </summary>
+        public static void AnswerFileDialog(Action show, string fileName)
+        {
+            AnswerCommonDialog(show, dialog =>
+            {
+                Label label = dialog.Controls.OfType<Label>().Single(l => l.Text == "File name:");
+                dialog.Controls.OfType<ComboBox>().Single(box => box.Top == label.Top).Text = fileName;
+                dialog.Controls.OfType<Button>().Single(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            });
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>
+        /// Clicks the main window's tool strip button or menu item of that name, after its
+        /// enabled state is set as the program does when it is idle.
+        /// </summary>
+        public static void Click(MainForm form, string item)
+        {
+            Call(form, "OnApplicationIdle", null, EventArgs.Empty);
+            Field<ToolStripItem>(form, item).PerformClick();
         }
 
         public static TControl Find<TControl>(Control parent, string name) where TControl : Control

@@ -41,13 +41,13 @@ namespace HandyOutliner.Tests
 			return model;
 		}
 
-		private static string Dump(IEnumerable<Node> nodes)
+		internal static string Dump(IEnumerable<Node> nodes)
 		{
 			return string.Join(",", nodes.Cast<Outline>().Select(o =>
 				o.Text + "#" + o.Page + (o.Nodes.Count > 0 ? "(" + Dump(o.Nodes) + ")" : "")));
 		}
 
-		private static string ReadBack(string fileName)
+		internal static string ReadBack(string fileName)
 		{
 			var model = new OutlineModel();
 			OutlineSource.ReadFromFile(fileName, model);
@@ -74,9 +74,9 @@ namespace HandyOutliner.Tests
 			return Path.Combine(dir, "doc.djvu");
 		}
 
-		private string MakePdf(int pages = 3, Action<PdfDocument> build = null)
+		internal static string MakePdf(string dir, int pages = 3, Action<PdfDocument> build = null)
 		{
-			string fileName = Path.Combine(dir, "doc.pdf");
+			string fileName = Path.Combine(dir, Guid.NewGuid().ToString("N") + ".pdf");
 			using (var document = new PdfDocument())
 			{
 				for (int i = 0; i < pages; i++)
@@ -142,7 +142,7 @@ namespace HandyOutliner.Tests
 		public void Pdf_ReadsNamedDestinations()
 		{
 			// "two" stands in the catalog's /Dests, "four" in its /Names tree.
-			string pdf = MakePdf(4, document =>
+			string pdf = MakePdf(dir, 4, document =>
 			{
 				var dests = new PdfDictionary(document);
 				dests.Elements["/two"] = new PdfArray(document, document.Pages[1].Reference, new PdfName("/Fit"));
@@ -157,7 +157,7 @@ namespace HandyOutliner.Tests
 		[Fact]
 		public void Pdf_WritesAndReadsDocumentOutline()
 		{
-			string pdf = MakePdf();
+			string pdf = MakePdf(dir);
 			OutlineSource.WriteToFile(pdf, MakeModel());
 			Assert.Equal(Expected, ReadBack(pdf));
 		}
@@ -165,12 +165,13 @@ namespace HandyOutliner.Tests
 		[Fact]
 		public void Pdf_PageOutsideDocumentFailsAndLeavesFile()
 		{
-			string pdf = MakePdf();
+			string pdf = MakePdf(dir);
 			byte[] before = File.ReadAllBytes(pdf);
 			var model = MakeModel();
 			model.Nodes.Add(new Outline(4, "Beyond"));
 
-			Assert.ThrowsAny<Exception>(() => OutlineSource.WriteToFile(pdf, model));
+			Assert.Equal(Res.GetString("S_PageOutOfRange", "Beyond", 4, 3),
+				Assert.ThrowsAny<Exception>(() => OutlineSource.WriteToFile(pdf, model)).Message);
 			Assert.Equal(before, File.ReadAllBytes(pdf));
 		}
 
@@ -179,8 +180,9 @@ namespace HandyOutliner.Tests
 		{
 			string fileName = Path.Combine(dir, "outline.doc");
 			File.WriteAllText(fileName, "");
-			Assert.Throws<NotSupportedException>(() => OutlineSource.ReadFromFile(fileName, new OutlineModel()));
-			Assert.Throws<NotSupportedException>(() => OutlineSource.WriteToFile(fileName, MakeModel()));
+			string message = Res.GetString("S_UnknownFormat", ".doc");
+			Assert.Equal(message, Assert.Throws<NotSupportedException>(() => OutlineSource.ReadFromFile(fileName, new OutlineModel())).Message);
+			Assert.Equal(message, Assert.Throws<NotSupportedException>(() => OutlineSource.WriteToFile(fileName, MakeModel())).Message);
 		}
 	}
 }
