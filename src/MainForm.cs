@@ -386,12 +386,12 @@ namespace HandyOutliner
 		}
 		
 		/// <summary>
-		/// The selected node is read before the switch, so every scope, even AllNodes, needs a
-		/// selection.
+		/// The selected node is read before the switch; it is null when nothing is selected, when
+		/// the dialog offers the AllNodes scope alone.
 		/// </summary>
 		internal void ShiftPageNumbers(int offset, ShiftPageNumScope scope)
 		{
-			Outline selected = (Outline)this.tree.SelectedNode.Tag;
+			Outline selected = (Outline)this.tree.SelectedNode?.Tag;
 			switch (scope)
 			{
 					case ShiftPageNumScope.AllNodes:

@@ -14,7 +14,9 @@ namespace HandyOutliner {
                 instance.owner = owner;
                 instance.tocTree = owner.tree;
                 instance.model = (OutlineModel)instance.tocTree.Model;
-                instance.ShowDialog(owner);
+                // The using takes the dialog itself, since closing it clears instance.
+                using (instance)
+                    instance.ShowDialog(owner);
             }
             else {
                 instance.BringToFront();
@@ -58,7 +60,7 @@ namespace HandyOutliner {
         private void OnApplicationIdle(object sender, System.EventArgs e) {
             bool nodesExist = model.Nodes.Count > 0;
             scopeComboBox.Enabled = nodesExist;
-            offsetUpdown.Enabled = nodesExist;
+            offsetUpdown.Enabled = nodesExist && offsetRadioButton.Checked;
             // Accept needs outline nodes, a chosen scope and either a nonzero offset or a
             // non-empty formula; an offset of 0 would change nothing.
             acceptButton.Enabled = (nodesExist &&
@@ -67,11 +69,19 @@ namespace HandyOutliner {
         }
         private void OnOffsetUpdownValueChanged(object sender, System.EventArgs e) {
             // Offset mode previews live: each value change shifts the pages of the chosen scope by
-            // the full offset at once. Changing the scope alone does not re-run this.
+            // the full offset at once. A change of scope redoes the preview through
+            // OnScopeComboBoxSelectedIndexChanged.
             owner.ShiftPageNumbers((int)offsetUpdown.Value, ((ScopeItem)scopeComboBox.SelectedItem).Scope);
             // Records that the tree now differs from the original, so closing or cancelling
             // without accepting calls RevertPageNumbers.
             SetModified(true);
+        }
+        private void OnScopeComboBoxSelectedIndexChanged(object sender, System.EventArgs e) {
+            // The previewed offset is taken off the old scope and put on the new one.
+            if (modified) {
+                CancelChanges();
+                OnOffsetUpdownValueChanged(sender, e);
+            }
         }
         private void OnApplyButtonClick(object sender, System.EventArgs e) {
             try {
@@ -111,7 +121,7 @@ namespace HandyOutliner {
             }
         }
         private void SetFormLocation() {
-            Point point = tocTree.PointToScreen(tocTree.Location);
+            Point point = tocTree.PointToScreen(Point.Empty);
             // Places the dialog near the right edge of the owner window, 50 pixels below the top
             // of the tree.
             int xCoord = owner.Left + owner.Width - Width/2 - 80;
@@ -243,6 +253,7 @@ namespace HandyOutliner {
             scopeComboBox.Name = "scopeComboBox";
             scopeComboBox.Size = new Size(386, 21);
             scopeComboBox.TabIndex = 5;
+            scopeComboBox.SelectedIndexChanged += OnScopeComboBoxSelectedIndexChanged;
             //
             // label1
             //

@@ -39,8 +39,8 @@ namespace HandyOutliner
         }
 
         /// <summary>
-        /// Both arguments are passed by ref, but only the dialog's own copies are changed, so the
-        /// caller's values stay as they were after the dialog closes.
+        /// Both arguments are passed by ref and get the dialog's statistic and options when it
+        /// closes, so a file read again in another encoding reaches the caller.
         /// </summary>
         public static bool Execute(ref TextSource.Statistic statistic, ref TextSource.ReadOptions options)
         {
@@ -50,7 +50,10 @@ namespace HandyOutliner
                 dlg.options = options;
                 // The dialog is owned by the first open form, so at least one form must be open
                 // before it is shown.
-                return dlg.ShowDialog(Application.OpenForms[0]) == DialogResult.OK;
+                bool accepted = dlg.ShowDialog(Application.OpenForms[0]) == DialogResult.OK;
+                statistic = dlg.statistic;
+                options = dlg.options;
+                return accepted;
             }   
         }
 

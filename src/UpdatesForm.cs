@@ -82,13 +82,18 @@ namespace HandyOutliner
                         MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
-                new UpdatesForm(newver, changes).ShowDialog(Application.OpenForms[0]);
+                using (var form = new UpdatesForm(newver, changes))
+                    form.ShowDialog(Application.OpenForms[0]);
             }
             catch (Exception ex)
             {
                 Cursor.Current = Cursors.Default;
                 MessageBox.Show(ex.Message, Res.GetString("S_Error"),
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            finally
+            {
+                client.Dispose();
             }
         }
 

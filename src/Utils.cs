@@ -78,6 +78,10 @@ namespace HandyOutliner {
 					}
 				}
 			}
+			if (control is ToolStripItem && !(control is ToolStripDropDownItem)) {
+				var item = (ToolStripItem)control;
+				item.Font = new Font(prototype.Name, item.Font.Size, item.Font.Style);
+			}
 			if (control is ToolStripDropDownItem) {
 				var dropdown = control as ToolStripDropDownItem;
 				dropdown.Font = new Font(prototype.Name, dropdown.Font.Size, dropdown.Font.Style);

@@ -147,8 +147,9 @@ namespace HandyOutliner.IO
 							if (char.IsDigit(ch))
 							{
 								state = 1;
-								// Digits are prepended because they are read from right to left.
-								page = ch + page;
+								// Digits are prepended when they are read from right to left, and appended
+								// when RightToLeft reads them from left to right.
+								page = rightToLeft ? page + ch : ch + page;
 							}
 							else if (!char.IsWhiteSpace(ch))
 							{
@@ -158,7 +159,7 @@ namespace HandyOutliner.IO
 							break;
 						case 1:
 							if (char.IsDigit(ch))
-								page = ch + page;
+								page = rightToLeft ? page + ch : ch + page;
 							else if (IsPlaceHolder(ch))
 								state = 2;
 							else
@@ -178,10 +179,14 @@ namespace HandyOutliner.IO
 				if (!titleReached)
 					return false;
 
-				posStart = CharPos;
+				posStart = charPos;
 
-				// A very long digit run overflows int and throws, which aborts the whole read.
-				this.page = int.Parse(page);
+				// A digit run too long for an int is a warning for this line only.
+				if (!int.TryParse(page, out this.page))
+				{
+					errorMessage = Res.GetString("S_ParsePageNumberExpected");
+					return false;
+				}
 				level = ParseLevel();
 				// The +1 takes the title through the character at posStart, the last title
 				// character when reading left to right.
@@ -279,7 +284,7 @@ namespace HandyOutliner.IO
 			{
 				ch = '\0';
 
-				if (forward && !rightToLeft)
+				if (forward != rightToLeft)
 				{
 					if (charPos >= line.Length)
 						return false;
@@ -491,6 +496,8 @@ namespace HandyOutliner.IO
 			using (StreamReader r = (encoding == null) ? OpenTextFile(fileName) : new StreamReader(fileName, encoding, false))
 			{
 				statistic.FileName = fileName;
+				// The byte-order mark is detected on the first read, so one character is peeked first.
+				r.Peek();
 				statistic.DetectedEncoding = r.CurrentEncoding;
 				// Disposing the parser also disposes the reader. The outer using then disposes the
 				// reader a second time.

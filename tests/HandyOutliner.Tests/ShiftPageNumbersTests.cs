@@ -29,22 +29,28 @@ namespace HandyOutliner.Tests
             using (var form = FormDriver.OpenMainForm(Outline))
             {
                 int[] preview = null;
+                FormDriver.Select(form, Named(form, "B"));
                 FormDriver.Answer<ShiftPageNumDialog>(() => ShiftPageNumDialog.Execute(form), dialog =>
                 {
                     FormDriver.Find<NumericUpDown>(dialog, "offsetUpdown").Value = 2;
+                    Assert.Equal(new[] { 12, 13, 14, 22, 23, 32 }, Pages(form));
+                    // A new scope moves the preview onto the selected node alone.
+                    FormDriver.Find<ComboBox>(dialog, "scopeComboBox").SelectedIndex = 1;
                     preview = Pages(form);
                     FormDriver.Find<Button>(dialog, "acceptButton").PerformClick();
                 });
-                Assert.Equal(new[] { 12, 13, 14, 22, 23, 32 }, preview);
+                Assert.Equal(new[] { 10, 11, 12, 22, 21, 30 }, preview);
                 Assert.Equal(preview, Pages(form));
 
+                // With nothing selected the offset still shifts all nodes.
+                form.tree.SelectedNode = null;
                 FormDriver.Answer<ShiftPageNumDialog>(() => ShiftPageNumDialog.Execute(form), dialog =>
                 {
                     FormDriver.Find<NumericUpDown>(dialog, "offsetUpdown").Value = -5;
-                    Assert.Equal(7, Named(form, "A").Page);
+                    Assert.Equal(5, Named(form, "A").Page);
                     dialog.Close();
                 });
-                Assert.Equal(new[] { 12, 13, 14, 22, 23, 32 }, Pages(form));
+                Assert.Equal(new[] { 10, 11, 12, 22, 21, 30 }, Pages(form));
             }
         }
 
@@ -79,6 +85,8 @@ namespace HandyOutliner.Tests
                 FormDriver.Answer<ShiftPageNumDialog>(() => ShiftPageNumDialog.Execute(form), dialog =>
                 {
                     FormDriver.Find<RadioButton>(dialog, "exprRadioButton").PerformClick();
+                    FormDriver.Call(dialog, "OnApplicationIdle", null, System.EventArgs.Empty);
+                    Assert.False(FormDriver.Find<NumericUpDown>(dialog, "offsetUpdown").Enabled);
                     FormDriver.Find<RichTextBox>(dialog, "exprRichTextBox").Text = "PageNumber + 100";
                     FormDriver.Find<Button>(dialog, "acceptButton").PerformClick();
                 });

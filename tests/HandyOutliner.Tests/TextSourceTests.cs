@@ -67,5 +67,22 @@ namespace HandyOutliner.Tests
                 Assert.Equal(new[] { 0, 1, 2, 0 }, outlines.Select(o => o.Level));
             }
         }
+
+        [Fact]
+        public void EncodingChosenInTheOptionsIsImported()
+        {
+            string file = FormDriver.TempFile(".txt", "");
+            System.IO.File.WriteAllBytes(file, System.Text.Encoding.GetEncoding(1251).GetBytes("Глава ..... 1\n"));
+            using (var form = FormDriver.OpenMainForm())
+            {
+                FormDriver.Answer<TocOptionsDialog>(() => FormDriver.Call(form, "LoadOutline", file), dialog =>
+                {
+                    var encodings = FormDriver.Find<ComboBox>(dialog, "encodingComboBox");
+                    encodings.SelectedIndex = encodings.Items.Cast<object>().ToList().FindIndex(item => item.ToString().EndsWith("- 1251"));
+                    FormDriver.Find<Button>(dialog, "acceptButton").PerformClick();
+                });
+                Assert.Equal("Глава", FormDriver.Outlines(form).Single().Text);
+            }
+        }
     }
 }

@@ -31,6 +31,7 @@ namespace HandyOutliner.Integration.Win32
             Active = true;
             // Exited is only raised when EnableRaisingEvents is true.
             win.Process.EnableRaisingEvents = true;
+            win.Process.Exited -= OnProcessExited;
             win.Process.Exited += OnProcessExited;
             
             try

@@ -170,7 +170,7 @@ namespace HandyOutliner.Integration.Win32
 			Size minimum = outliner.MinimumSize;
 			Size oultinersize = new Size(minimum.Width, workarea.Height - 20);
 
-			NativeMethods.MoveWindow(outliner.Handle, workarea.Width - 10 - oultinersize.Width, 10, oultinersize.Width, oultinersize.Height, true);
+			NativeMethods.MoveWindow(outliner.Handle, workarea.Right - 10 - oultinersize.Width, workarea.Top + 10, oultinersize.Width, oultinersize.Height, true);
 			NativeMethods.SetWindowPos(outliner.Handle, IntPtr.Zero, 0, 0, 0, 0, NativeMethods.SWP_NOMOVE | NativeMethods.SWP_NOSIZE);
 
 			//restore pdf
@@ -184,7 +184,7 @@ namespace HandyOutliner.Integration.Win32
 			NativeMethods.SetWindowPlacement(handle, ref wrapper);
 
 			//resize pdf
-			NativeMethods.MoveWindow(win32.WindowHandle, 10, 10, workarea.Width - oultinersize.Width - 30, oultinersize.Height, true);
+			NativeMethods.MoveWindow(win32.WindowHandle, workarea.Left + 10, workarea.Top + 10, workarea.Width - oultinersize.Width - 30, oultinersize.Height, true);
 
 			NativeMethods.SetForegroundWindow(handle);
         }

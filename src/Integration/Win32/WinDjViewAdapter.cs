@@ -83,6 +83,7 @@ namespace HandyOutliner.Integration.Win32
 
         private bool FindPageComboBox(IntPtr mainhWnd)
         {
+            hWndPageCombo = IntPtr.Zero;
             NativeMethods.EnumChildWindows(mainhWnd, (hWnd, lparam) =>
             {
                 IntPtr hWndParent = NativeMethods.GetParent(hWnd); //getparent
@@ -96,8 +97,7 @@ namespace HandyOutliner.Integration.Win32
                 }
                 return 1; //continue
             }, IntPtr.Zero);
-            // hWndPageCombo is never reset, so a handle found for an earlier window still counts
-            // here if nothing new matches.
+            // hWndPageCombo is reset first, so only a combo box of this window counts here.
             return hWndPageCombo != IntPtr.Zero;
         }
 
