@@ -211,7 +211,7 @@ namespace HandyOutliner
 			this.infoControl.Size = new System.Drawing.Size(570, 223);
 			this.infoControl.TabIndex = 1;
 			this.infoControl.DragDrop += new System.Windows.Forms.DragEventHandler(this.OnTocTreeDragDrop);
-			this.infoControl.DragEnter += new System.Windows.Forms.DragEventHandler(this.OnToctreeDragEnter);
+			this.infoControl.DragEnter += new System.Windows.Forms.DragEventHandler(this.OnTocTreeDragEnter);
 			this.infoControl.DragOver += new System.Windows.Forms.DragEventHandler(this.OnTocTreeDragOver);
 			// 
 			// tree
@@ -240,7 +240,7 @@ namespace HandyOutliner
 			this.tree.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.OnTocTreeItemDrag);
 			this.tree.NodeMouseDoubleClick += new System.EventHandler<Aga.Controls.Tree.TreeNodeAdvMouseEventArgs>(this.OnNodeDoubleClick);
 			this.tree.DragDrop += new System.Windows.Forms.DragEventHandler(this.OnTocTreeDragDrop);
-			this.tree.DragEnter += new System.Windows.Forms.DragEventHandler(this.OnToctreeDragEnter);
+			this.tree.DragEnter += new System.Windows.Forms.DragEventHandler(this.OnTocTreeDragEnter);
 			this.tree.DragOver += new System.Windows.Forms.DragEventHandler(this.OnTocTreeDragOver);
 			this.tree.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnTocTreeKeyDown);
 			// 

@@ -174,8 +174,8 @@ namespace HandyOutliner
 			this.deleteButton.Enabled = selectedCount > 0;
 			// Moving applies only to a single selected outline and only when the outline reports
 			// that the move is allowed.
-			this.moveUpButton.Enabled = selectedCount == 1 && current != null && current.AllovMoveUp;
-			this.moveDownButton.Enabled = selectedCount == 1 && current != null && current.AllovMoveDown;
+			this.moveUpButton.Enabled = selectedCount == 1 && current != null && current.AllowMoveUp;
+			this.moveDownButton.Enabled = selectedCount == 1 && current != null && current.AllowMoveDown;
 			this.shiftPageNumbersButton.Enabled = nodesCount > 0;
 			infoControl.Visible = this.model == null || this.model.IsEmpty;
 
@@ -722,7 +722,7 @@ namespace HandyOutliner
 			return true;
 		}
 
-		void OnToctreeDragEnter(object sender, DragEventArgs e)
+		void OnTocTreeDragEnter(object sender, DragEventArgs e)
 		{
 			e.Effect = DragDropEffects.None;
 			var dragAdvNodes = e.Data.GetData(typeof(TreeNodeAdv[])) as TreeNodeAdv[];
@@ -855,7 +855,7 @@ namespace HandyOutliner
 				if (currentLang == lang)
 					isSupported = true;
 				var item = new ToolStripMenuItem() { Text = Res.GetNativeName(lang) };
-				item.Click += new EventHandler(OnLanguageMenuItemCliick);
+				item.Click += new EventHandler(OnLanguageMenuItemClick);
 				item.Tag = lang;
 				this.languageButton.DropDownItems.Add(item);
 			}
@@ -871,7 +871,7 @@ namespace HandyOutliner
 			Settings.Default.Language = lang;
             Res.SetLanguage(lang);
 			Res.Localize(this);
-			UpdateFormTitile();
+			UpdateFormTitle();
 			UpdatePanelWidth(this.panel4);
 			this.tree.FullUpdate();
 			UpdateInfoControl();
@@ -886,13 +886,13 @@ namespace HandyOutliner
 			}
 		}
 
-		void OnLanguageMenuItemCliick(object sender, EventArgs e)
+		void OnLanguageMenuItemClick(object sender, EventArgs e)
 		{
 			var item = (ToolStripMenuItem)sender;
 			SetCurrentLang(item.Tag.ToString());
 		}
 		
-		void UpdateFormTitile()
+		void UpdateFormTitle()
 		{
 			Text = String.Format("{0} {1}", VersionInfo.ProductTitle, "1.1.6.3");
 		}

@@ -85,19 +85,19 @@ namespace HandyOutliner
             srcpage = page;
         }
 
-        public bool AllovMoveUp
+        public bool AllowMoveUp
         {
             get { return PreviousNode != null; }
         }
 
-        public bool AllovMoveDown
+        public bool AllowMoveDown
         {
             get { return NextNode != null; }
         }
 
         public void MoveUp()
         {
-            if (AllovMoveUp && Parent != null)
+            if (AllowMoveUp && Parent != null)
             {
                 var idx = Index;
                 var node = Parent.Nodes;
@@ -110,7 +110,7 @@ namespace HandyOutliner
 
         public void MoveDown()
         {
-            if (AllovMoveDown && Parent != null)
+            if (AllowMoveDown && Parent != null)
             {
                 var idx = Index;
                 var node = Parent.Nodes;

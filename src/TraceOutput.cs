@@ -31,9 +31,9 @@ namespace HandyOutliner
         /// The format is applied only here, so message overloads without args pass braces through
         /// unchanged.
         /// </summary>
-        private static void NotifyHandlers(TraceEventType eventType, string formar, params object[] args)
+        private static void NotifyHandlers(TraceEventType eventType, string format, params object[] args)
         {
-            NotifyHandlers(eventType, string.Format(formar, args));
+            NotifyHandlers(eventType, string.Format(format, args));
         }
 
         public static void Info(string message)

@@ -7,7 +7,7 @@ namespace HandyOutliner {
 
 	internal static class Utils {
 
-		private static readonly Font defaultWidowsFont = new Font("Tahoma", 9);
+		private static readonly Font defaultWindowsFont = new Font("Tahoma", 9);
 		private static readonly Font defaultLinuxFont = new Font("Ubuntu", 9);
 		private static readonly Font defaultMacFont = new Font("Geneva", 9);
 
@@ -55,7 +55,7 @@ namespace HandyOutliner {
 			}
 			switch (PlatformUtils.Platform) {
 			case Platform.Windows:
-				return defaultWidowsFont;
+				return defaultWindowsFont;
 			case Platform.Mac:
 				return defaultMacFont;
 			default:

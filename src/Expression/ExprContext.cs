@@ -10,12 +10,12 @@ namespace HandyOutliner.Expression
 
   internal class ExprCompiler
   {
-    private CodeDomProvider charpCodeProvider;
+    private CodeDomProvider csharpCodeProvider;
 
     public ExprCompiler()
     {
       CompilerInfo provider = CodeDomProvider.GetCompilerInfo("CSharp");
-      this.charpCodeProvider = provider.CreateProvider();
+      this.csharpCodeProvider = provider.CreateProvider();
     }
 
     public ExprContext Compile(string expr)
@@ -25,7 +25,7 @@ namespace HandyOutliner.Expression
       CompilerParameters compilerparams = new CompilerParameters();
       compilerparams.GenerateInMemory = true;
       compilerparams.ReferencedAssemblies.Add(Assembly.GetExecutingAssembly().Location);
-      CompilerResults results = this.charpCodeProvider.CompileAssemblyFromSource(compilerparams, new string[] { code });
+      CompilerResults results = this.csharpCodeProvider.CompileAssemblyFromSource(compilerparams, new string[] { code });
 
       Assembly assembly = null;
       try

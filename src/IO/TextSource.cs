@@ -263,7 +263,7 @@ namespace HandyOutliner.IO
 				if (isIndexBreak)
 				{
 					index = indexText;
-					string[] parts = indexText.Split(Const.IndexDeliniters, StringSplitOptions.RemoveEmptyEntries);
+					string[] parts = indexText.Split(Const.IndexDelimiters, StringSplitOptions.RemoveEmptyEntries);
 					// "2.3.1" splits into three parts and gives index level 2. A single number
 					// gives level 0.
 					indexLevel = parts.Length - 1;

@@ -33,7 +33,7 @@ namespace HandyOutliner.Integration.Win32
                 };
             }
 
-            windowMonitor.Changed += OnForegraundWindowChanged;
+            windowMonitor.Changed += OnForegroundWindowChanged;
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace HandyOutliner.Integration.Win32
 					windowMonitor.Enabled = false;
 				}
 
-				private void OnForegraundWindowChanged(object sender, EventArgs e)
+				private void OnForegroundWindowChanged(object sender, EventArgs e)
         {
             NativeWindow win = NativeWindow.GetForegroundWindow();
 
@@ -168,9 +168,9 @@ namespace HandyOutliner.Integration.Win32
 
 			//resize outliner
 			Size minimum = outliner.MinimumSize;
-			Size oultinersize = new Size(minimum.Width, workarea.Height - 20);
+			Size outlinerSize = new Size(minimum.Width, workarea.Height - 20);
 
-			NativeMethods.MoveWindow(outliner.Handle, workarea.Right - 10 - oultinersize.Width, workarea.Top + 10, oultinersize.Width, oultinersize.Height, true);
+			NativeMethods.MoveWindow(outliner.Handle, workarea.Right - 10 - outlinerSize.Width, workarea.Top + 10, outlinerSize.Width, outlinerSize.Height, true);
 			NativeMethods.SetWindowPos(outliner.Handle, IntPtr.Zero, 0, 0, 0, 0, NativeMethods.SWP_NOMOVE | NativeMethods.SWP_NOSIZE);
 
 			//restore pdf
@@ -184,7 +184,7 @@ namespace HandyOutliner.Integration.Win32
 			NativeMethods.SetWindowPlacement(handle, ref wrapper);
 
 			//resize pdf
-			NativeMethods.MoveWindow(win32.WindowHandle, workarea.Left + 10, workarea.Top + 10, workarea.Width - oultinersize.Width - 30, oultinersize.Height, true);
+			NativeMethods.MoveWindow(win32.WindowHandle, workarea.Left + 10, workarea.Top + 10, workarea.Width - outlinerSize.Width - 30, outlinerSize.Height, true);
 
 			NativeMethods.SetForegroundWindow(handle);
         }
