@@ -110,22 +110,22 @@ namespace HandyOutliner.IO
 			{
 				XmlElement xmlItem = xmlDoc.CreateElement("Item");
 				
-				XmlAttribute att1 = xmlDoc.CreateAttribute("ID");
-				att1.Value = o.Id.ToString();
-				xmlItem.Attributes.Append(att1);
+				XmlAttribute idAttribute = xmlDoc.CreateAttribute("ID");
+				idAttribute.Value = o.Id.ToString();
+				xmlItem.Attributes.Append(idAttribute);
 
-				XmlAttribute att2 = xmlDoc.CreateAttribute("Name");
-				att2.Value = o.Text;
-				xmlItem.Attributes.Append(att2);
+				XmlAttribute nameAttribute = xmlDoc.CreateAttribute("Name");
+				nameAttribute.Value = o.Text;
+				xmlItem.Attributes.Append(nameAttribute);
 					
-				XmlAttribute att3 = xmlDoc.CreateAttribute("Page");
-				att3.Value = o.Page.ToString();
-				xmlItem.Attributes.Append(att3);
+				XmlAttribute pageAttribute = xmlDoc.CreateAttribute("Page");
+				pageAttribute.Value = o.Page.ToString();
+				xmlItem.Attributes.Append(pageAttribute);
 				
-				XmlAttribute att4 = xmlDoc.CreateAttribute("Open");
+				XmlAttribute openAttribute = xmlDoc.CreateAttribute("Open");
 				// Every bookmark is written collapsed, whatever its state in the tree.
-				att4.Value = "0";
-				xmlItem.Attributes.Append(att4);
+				openAttribute.Value = "0";
+				xmlItem.Attributes.Append(openAttribute);
 
 				parentXmlNode.AppendChild(xmlItem);
 

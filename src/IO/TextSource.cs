@@ -538,7 +538,7 @@ namespace HandyOutliner.IO
 		public override void WriteOutline(String fileName, OutlineModel model, params object[] args)
 		{
 			int maxLevel = 0;
-			int maxPageDigits = 0;
+			int maxPage = 0;
 			int maxLength = 0;
 			int tabSize = Properties.Settings.Default.TabSize;
 
@@ -549,9 +549,8 @@ namespace HandyOutliner.IO
 			{
 				int level = node.Level;
 				maxLength = Math.Max(node.Text.Length + level * tabSize, maxLength);
-				// Despite its name, this holds the largest page number. Only its digit count is
-				// used below.
-				maxPageDigits = Math.Max(node.Page, maxPageDigits);
+				// Only the digit count of the largest page number is used below.
+				maxPage = Math.Max(node.Page, maxPage);
 				maxLevel = Math.Max(level, maxLevel);
 			}
 
@@ -559,7 +558,7 @@ namespace HandyOutliner.IO
 			foreach (Outline node in model.AllOutlines)
 			{
 				int level = node.Level;
-				string pageStr = node.Page.ToString().PadLeft(maxPageDigits.ToString().Length);
+				string pageStr = node.Page.ToString().PadLeft(maxPage.ToString().Length);
 				// The dots pad every page number to the same column: each tab counts as tabSize,
 				// and at least 4 dots always appear. With maxLength 20, text length 8, level 1 and
 				// tabSize 4, the line gets 12 dots.

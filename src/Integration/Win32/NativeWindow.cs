@@ -14,7 +14,7 @@ namespace HandyOutliner.Integration.Win32
         /// Handle zero stands for "no window"; search methods return it instead of null.
         /// </summary>
         public static readonly NativeWindow Zero = FromHandle(IntPtr.Zero);
-        private IntPtr n;
+        private IntPtr handle;
         /// <summary>
         /// Cached after first use; since this is a struct, copies made before the first read do not
         /// share the cache.
@@ -27,7 +27,7 @@ namespace HandyOutliner.Integration.Win32
             Handle = handle;
         }
 
-        public IntPtr Handle { get { return n; } private set { n = value; } }
+        public IntPtr Handle { get { return handle; } private set { handle = value; } }
 
         public override int GetHashCode()
         {

@@ -50,9 +50,9 @@ namespace HandyOutliner.Integration.Win32
             if (!nav.Equals(NativeWindow.Zero))
             {
                 // Example: text "12 / 340" yields 12.
-                string[] args = nav.Text.Split(Const.WhiteSpaces);
-                if (args.Length > 0)
-                    int.TryParse(args[0], out page);
+                string[] parts = nav.Text.Split(Const.WhiteSpaces);
+                if (parts.Length > 0)
+                    int.TryParse(parts[0], out page);
             }
             return page;
         }

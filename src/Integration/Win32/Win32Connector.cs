@@ -176,12 +176,12 @@ namespace HandyOutliner.Integration.Win32
 			//restore pdf
 			IntPtr handle = win32.WindowHandle;
 
-			NativeMethods.WINDOWPLACEMENT wrapper = new NativeMethods.WINDOWPLACEMENT();
-			NativeMethods.GetWindowPlacement(handle, ref wrapper);
+			NativeMethods.WINDOWPLACEMENT placement = new NativeMethods.WINDOWPLACEMENT();
+			NativeMethods.GetWindowPlacement(handle, ref placement);
 			// 9 is SW_RESTORE, which leaves minimized or maximized state so the following
 			// MoveWindow takes effect.
-			wrapper.showCmd = 9;
-			NativeMethods.SetWindowPlacement(handle, ref wrapper);
+			placement.showCmd = 9;
+			NativeMethods.SetWindowPlacement(handle, ref placement);
 
 			//resize pdf
 			NativeMethods.MoveWindow(win32.WindowHandle, workarea.Left + 10, workarea.Top + 10, workarea.Width - outlinerSize.Width - 30, outlinerSize.Height, true);

@@ -56,22 +56,22 @@ namespace HandyOutliner.Integration.Win32
             const uint WM_COMMAND = 0x0111; // user32
 
             //This is handle of combobox parent window
-            IntPtr ppp = NativeMethods.GetWindowLongPtr(hWndPageCombo, GWLP_HWNDPARENT);
+            IntPtr comboParent = NativeMethods.GetWindowLongPtr(hWndPageCombo, GWLP_HWNDPARENT);
 
             //This is ID (in TB) of combobox
             const int GWLP_ID = -12; // user32, found in https://msdn.microsoft.com/en-us/library/windows/desktop/ms633591.aspx
             // The control id is needed to build the WM_COMMAND that tells the parent the selection
             // changed.
-            int MyComboId = NativeMethods.GetWindowLongPtr(hWndPageCombo, GWLP_ID).ToInt32();
+            int comboId = NativeMethods.GetWindowLongPtr(hWndPageCombo, GWLP_ID).ToInt32();
 
             //Send Message 
             NativeMethods.SendMessage(hWndPageCombo, CB_SETCURSEL, page - 1, 0);
 
             //Prepare W-Param
-            int WParam = NativeMethods.MakeWParam(MyComboId, 1);
+            int wParam = NativeMethods.MakeWParam(comboId, 1);
 
             //Send Message
-            NativeMethods.SendMessage(ppp, WM_COMMAND, WParam, (uint)hWndPageCombo.ToInt32());
+            NativeMethods.SendMessage(comboParent, WM_COMMAND, wParam, (uint)hWndPageCombo.ToInt32());
         }
 
 
