@@ -164,7 +164,6 @@ namespace HandyOutliner
 
 			Outline current = this.tree.SelectedNode == null ? null
 				: this.tree.SelectedNode.Tag as Outline;
-			this.writeButton.Enabled = this.model.Nodes.Count > 0;
 			this.writeButton.Enabled = this.targetDocTextBox.Text.Length > 0 && nodesCount > 0;
 			this.editButton.Enabled = selectedCount == 1 && current != null;
 			this.saveButton.Enabled = tocModified && nodesCount > 0;
@@ -894,7 +893,7 @@ namespace HandyOutliner
 		
 		void UpdateFormTitle()
 		{
-			Text = String.Format("{0} {1}", VersionInfo.ProductTitle, "1.1.6.3");
+			Text = String.Format("{0} {1}", VersionInfo.ProductTitle, VersionInfo.AssemblyVersion);
 		}
 		
 		void OnFormResize(object sender, EventArgs e)

@@ -134,7 +134,7 @@ namespace HandyOutliner
                     return (Outline)NextNode;
                 }
 
-                return Parent != null && Parent is Outline ? (Outline)Parent : null;
+                return Parent as Outline;
             }
         }
 

@@ -63,9 +63,8 @@ namespace HandyOutliner
         /// </summary>
         private void OnDialogLoad(object sender, EventArgs e)
         {
-            EncodingInfo[] aencs = Encoding.GetEncodings();
             List<EncodingItem> items = new List<EncodingItem>();
-            foreach (EncodingInfo ei in aencs)
+            foreach (EncodingInfo ei in Encoding.GetEncodings())
             {
                 items.Add(new EncodingItem(ei));
             }

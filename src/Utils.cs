@@ -72,8 +72,8 @@ namespace HandyOutliner {
 				foreach (ToolStripItem item in ((ToolStrip)control).Items) {
 					item.Font = new Font(prototype.Name, item.Font.Size, item.Font.Style);
 					if (item is ToolStripDropDownItem) {
-						foreach (object it in ((ToolStripDropDownItem)item).DropDownItems) {
-							UpdateFont((ToolStripItem)it, prototype);
+						foreach (ToolStripItem it in ((ToolStripDropDownItem)item).DropDownItems) {
+							UpdateFont(it, prototype);
 						}
 					}
 				}
@@ -85,8 +85,8 @@ namespace HandyOutliner {
 			if (control is ToolStripDropDownItem) {
 				var dropdown = control as ToolStripDropDownItem;
 				dropdown.Font = new Font(prototype.Name, dropdown.Font.Size, dropdown.Font.Style);
-				foreach (object it in dropdown.DropDownItems) {
-					UpdateFont((ToolStripItem)it, prototype);
+				foreach (ToolStripItem it in dropdown.DropDownItems) {
+					UpdateFont(it, prototype);
 				}
 			}
 			// A ToolStrip is also a Control, so it passes through here as well after its items are
@@ -100,8 +100,8 @@ namespace HandyOutliner {
 				} else {
 					c.Font = new Font(prototype.Name, c.Font.Size, c.Font.Style);
 				}
-				foreach (object it in c.Controls) {
-					UpdateFont((Control)it, prototype);
+				foreach (Control it in c.Controls) {
+					UpdateFont(it, prototype);
 				}
 			}
 		}

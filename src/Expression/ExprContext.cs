@@ -14,8 +14,7 @@ namespace HandyOutliner.Expression
 
     public ExprCompiler()
     {
-      CompilerInfo provider = CodeDomProvider.GetCompilerInfo("CSharp");
-      this.csharpCodeProvider = provider.CreateProvider();
+      this.csharpCodeProvider = CodeDomProvider.GetCompilerInfo("CSharp").CreateProvider();
     }
 
     public ExprContext Compile(string expr)

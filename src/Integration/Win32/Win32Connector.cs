@@ -42,9 +42,7 @@ namespace HandyOutliner.Integration.Win32
         /// </summary>
         public override void Initialize()
         {
-            Process[] procs = Process.GetProcesses();
-
-            foreach (Process proc in procs)
+            foreach (Process proc in Process.GetProcesses())
             {
                 NativeWindow win = NativeWindow.FromHandle(proc.MainWindowHandle);
 
