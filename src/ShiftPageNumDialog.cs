@@ -83,7 +83,7 @@ namespace HandyOutliner {
                 OnOffsetUpdownValueChanged(sender, e);
             }
         }
-        private void OnApplyButtonClick(object sender, System.EventArgs e) {
+        private void OnAcceptButtonClick(object sender, System.EventArgs e) {
             try {
                 if (exprRadioButton.Checked) {
                     owner.ShiftPageNumbers(this.exprRichTextBox.Text, ((ScopeItem)scopeComboBox.SelectedItem).Scope);
@@ -223,7 +223,7 @@ namespace HandyOutliner {
             acceptButton.TabIndex = 3;
             acceptButton.Text = "Accept";
             acceptButton.UseVisualStyleBackColor = true;
-            acceptButton.Click += OnApplyButtonClick;
+            acceptButton.Click += OnAcceptButtonClick;
             //
             // cancelButton
             //
