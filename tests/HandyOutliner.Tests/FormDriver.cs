@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,6 +16,13 @@ namespace HandyOutliner.Tests
     /// </summary>
     internal static class FormDriver
     {
+        static FormDriver()
+        {
+            // An error in a handler that the message loop runs fails the test, instead of
+            // showing the error dialog, which nothing would close.
+            Application.ThreadException += (sender, e) => ExceptionDispatchInfo.Capture(e.Exception).Throw();
+        }
+
         public static MainForm OpenMainForm(string xmlOutline = null)
         {
             var form = new MainForm();
@@ -48,12 +56,24 @@ namespace HandyOutliner.Tests
 
         private static void AnswerWhere<T>(Action show, Func<T, bool> match, Action<T> answer) where T : Form
         {
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            string unexpected = null;
             EventHandler onIdle = null;
             onIdle = delegate
             {
                 var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && match(f));
                 if (dialog == null)
+                {
+                    // Another modal form, such as an error message, is closed and fails the test,
+                    // which would otherwise wait for an answer.
+                    Form other = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal && !before.Contains(f));
+                    if (other != null)
+                    {
+                        unexpected = Field<string>(other, "msgbox_text") ?? other.Text;
+                        other.Close();
+                    }
                     return;
+                }
                 Application.Idle -= onIdle;
                 answer(dialog);
             };
@@ -66,6 +86,8 @@ namespace HandyOutliner.Tests
             {
                 Application.Idle -= onIdle;
             }
+            if (unexpected != null)
+                throw new InvalidOperationException("Awaited " + typeof(T).Name + ", but got: " + unexpected);
         }
 
         /// <summary>
@@ -109,7 +131,7 @@ namespace HandyOutliner.Tests
 
         public static T Field<T>(object target, string name)
         {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(target);
         }
 
         /// <summary>

@@ -196,7 +196,7 @@ namespace HandyOutliner.Tests
                 response.Close();
             }, null);
             IWebProxy proxy = WebRequest.DefaultWebProxy;
-            WebRequest.DefaultWebProxy = new WebProxy("http://localhost:" + port + "/");
+            WebRequest.DefaultWebProxy = new WebProxy(IPAddress.Loopback.ToString(), port);
             try
             {
                 check();
