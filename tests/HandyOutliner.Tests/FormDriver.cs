@@ -69,7 +69,7 @@ namespace HandyOutliner.Tests
                     Form other = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal && !before.Contains(f));
                     if (other != null)
                     {
-                        unexpected = Field<string>(other, "msgbox_text") ?? other.Text;
+                        unexpected = IsMessageBox(other) ? Field<string>(other, "msgbox_text") : other.Text;
                         other.Close();
                     }
                     return;
@@ -97,13 +97,18 @@ namespace HandyOutliner.Tests
         public static string AnswerMessageBox(Action show, DialogResult result)
         {
             string message = null;
-            AnswerWhere<Form>(show, box => box.GetType().Name.Contains("MessageBox"), box =>
+            AnswerWhere<Form>(show, IsMessageBox, box =>
             {
                 // Mono's message box form keeps the message in this field.
                 message = Field<string>(box, "msgbox_text");
                 box.DialogResult = result;
             });
             return message;
+        }
+
+        private static bool IsMessageBox(Form form)
+        {
+            return form.GetType().Name.Contains("MessageBox");
         }
 
         /// <summary>
@@ -131,7 +136,7 @@ namespace HandyOutliner.Tests
 
         public static T Field<T>(object target, string name)
         {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(target);
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
         /// <summary>
